@@ -135,6 +135,7 @@ namespace Mars.inPhoto.Core.UI
 
 		public void Capture()
 		{
+			UIScheduler.Schedule(CaptureInCurrentMode);
 		}
 
 		public void Shutdown()

@@ -1,0 +1,36 @@
+using System;
+using System.Windows.Forms;
+using Autofac;
+using Mars.Common;
+using Mars.Common.Profiles;
+using Mars.inPhoto.Core.Properties;
+using Mars.inPhoto.Core.Protection;
+using Mars.inPhoto.Voice;
+
+namespace Mars.inPhoto.Core
+{
+	static class Program
+	{
+		[STAThread]
+		static void Main(string[] args)
+		{
+			Application.EnableVisualStyles();
+			ApplicationInformation information = CreateApplicationInformation();
+			information.Initialize();
+			ProtectionStatus.Check(information.ProtectionCode);
+
+			var builder = new ContainerBuilder();
+			builder.RegisterModule(new CoreModule(args));
+			using (var container = builder.Build())
+			{
+				container.Resolve<Bootstrapper>().Run();
+			}
+		}
+
+		internal static ApplicationInformation CreateApplicationInformation()
+		{
+			return new ApplicationInformation("Photo Capture", DeviceType.Camera, ProductType.Standard, 1,
+				new ModuleAppSettings[] { new CoreModuleAppSettings(Settings.Default), new ModuleAppSettings(VoiceSettings.Default) });
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Mars.Common
+{
+	public interface IOptionsPage
+	{
+		void Save();
+	}
+}
