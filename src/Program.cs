@@ -15,22 +15,24 @@ namespace Mars.inPhoto.Core
 		static void Main(string[] args)
 		{
 			Application.EnableVisualStyles();
-			ApplicationInformation information = CreateApplicationInformation();
-			information.Initialize();
-			ProtectionStatus.Check(information.ProtectionCode);
-
-			var builder = new ContainerBuilder();
-			builder.RegisterModule(new CoreModule(args));
-			using (var container = builder.Build())
+			using (var container = Start(args).Build())
 			{
 				container.Resolve<Bootstrapper>().Run();
 			}
 		}
 
-		internal static ApplicationInformation CreateApplicationInformation()
+		/// <summary>
+		/// Application information, settings and protection first, then the registrations.
+		/// </summary>
+		internal static ContainerBuilder Start(string[] args)
 		{
-			return new ApplicationInformation("Photo Capture", DeviceType.Camera, ProductType.Standard, 1,
+			var information = new ApplicationInformation("Photo Capture", DeviceType.Camera, ProductType.Standard, 1,
 				new ModuleAppSettings[] { new CoreModuleAppSettings(Settings.Default), new ModuleAppSettings(VoiceSettings.Default) });
+			information.Initialize();
+			ProtectionStatus.Check(information.ProtectionCode);
+			var builder = new ContainerBuilder();
+			builder.RegisterModule(new CoreModule(args));
+			return builder;
 		}
 	}
 }

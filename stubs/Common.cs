@@ -37,6 +37,11 @@ namespace Mars.Common
 		}
 	}
 
+	public interface IOptionsPage
+	{
+		void Save();
+	}
+
 	public static class TxtRes
 	{
 		public static string DemoMode { get { return "Demo mode"; } }

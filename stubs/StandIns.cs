@@ -1,4 +1,5 @@
-// Stand-ins for the devices and servers that the program talks to; see the README.
+// Stand-ins for what the program talks to: the camera, the protection key, the speech recognizer
+// and the update server (see the README).
 using System;
 using System.Drawing;
 using System.IO;

@@ -6,7 +6,7 @@ namespace Mars.inPhoto.Voice
 	{
 		public static readonly VoiceSettings Default = (VoiceSettings)Synchronized(new VoiceSettings());
 
-		[UserScopedSetting, DefaultSettingValue("False")]
+		[UserScopedSetting]
 		public bool VoiceCommands { get { return (bool)this["VoiceCommands"]; } set { this["VoiceCommands"] = value; } }
 
 		[UserScopedSetting, DefaultSettingValue("3")]

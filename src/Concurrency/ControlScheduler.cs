@@ -20,6 +20,10 @@ namespace Mars.inPhoto.Core.Concurrency
 			{
 				return Scheduler.Default.Schedule(state, dueTime, (s, st) => Schedule(st, action));
 			}
+			if (control.IsDisposed)
+			{
+				return Disposable.Empty;
+			}
 			if (!control.InvokeRequired)
 			{
 				return action(this, state);

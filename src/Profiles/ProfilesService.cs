@@ -36,7 +36,7 @@ namespace Mars.inPhoto.Core.Profiles
 		public IEnumerable<string> GetProfiles()
 		{
 			Directory.CreateDirectory(CoreSettingsProvider.ProfilesFolder);
-			return Directory.GetFiles(CoreSettingsProvider.ProfilesFolder, "*.profile").Select(Path.GetFileNameWithoutExtension).OrderBy(name => name);
+			return Directory.GetFiles(CoreSettingsProvider.ProfilesFolder, "*.profile").Select(Path.GetFileNameWithoutExtension);
 		}
 
 		public void Create(string name)

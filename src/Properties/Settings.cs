@@ -12,40 +12,40 @@ namespace Mars.inPhoto.Core.Properties
 		[UserScopedSetting, DefaultSettingValue("")]
 		public string Profile { get { return (string)this["Profile"]; } set { this["Profile"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("0, 0")]
+		[UserScopedSetting]
 		public Point MainFormLocation { get { return (Point)this["MainFormLocation"]; } set { this["MainFormLocation"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("0, 0")]
+		[UserScopedSetting]
 		public Size MainFormSize { get { return (Size)this["MainFormSize"]; } set { this["MainFormSize"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("Normal")]
+		[UserScopedSetting]
 		public FormWindowState MainFormWindowState { get { return (FormWindowState)this["MainFormWindowState"]; } set { this["MainFormWindowState"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("False")]
+		[UserScopedSetting]
 		public bool CompactMode { get { return (bool)this["CompactMode"]; } set { this["CompactMode"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("False")]
+		[UserScopedSetting]
 		public bool HideToTray { get { return (bool)this["HideToTray"]; } set { this["HideToTray"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("False")]
+		[UserScopedSetting]
 		public bool CloseOnCapture { get { return (bool)this["CloseOnCapture"]; } set { this["CloseOnCapture"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("False")]
+		[UserScopedSetting]
 		public bool TouchscreenInterface { get { return (bool)this["TouchscreenInterface"]; } set { this["TouchscreenInterface"] = value; } }
 
 		[UserScopedSetting, DefaultSettingValue("")]
 		public string CaptureFolder { get { return (string)this["CaptureFolder"]; } set { this["CaptureFolder"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("Color")]
+		[UserScopedSetting]
 		public ColorMode ColorMode { get { return (ColorMode)this["ColorMode"]; } set { this["ColorMode"] = value; } }
 
 		[UserScopedSetting, DefaultSettingValue("")]
 		public string AdminPassword { get { return (string)this["AdminPassword"]; } set { this["AdminPassword"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("False")]
+		[UserScopedSetting]
 		public bool LockedMode { get { return (bool)this["LockedMode"]; } set { this["LockedMode"] = value; } }
 
-		[UserScopedSetting, DefaultSettingValue("False")]
+		[UserScopedSetting]
 		public bool LockOnExit { get { return (bool)this["LockOnExit"]; } set { this["LockOnExit"] = value; } }
 	}
 }

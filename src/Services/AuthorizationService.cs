@@ -25,6 +25,7 @@ namespace Mars.inPhoto.Core.Services
 		void HandleApplicationExit();
 	}
 
+	[ServiceMeta(Shared = true)]
 	class AuthorizationService : IAuthorizationService, IService
 	{
 		private readonly IMessagingService messagingService;

@@ -53,9 +53,7 @@ namespace Mars.inPhoto.Core.UI
 
 		private ToolStripMenuItem AddMenu(string text)
 		{
-			var menu = new ToolStripMenuItem(text);
-			mainForm.MainMenuStrip.Items.Add(menu);
-			return menu;
+			return (ToolStripMenuItem)mainForm.MainMenuStrip.Items.Add(text);
 		}
 
 		private MenuItemAdapter AddItem(ToolStripMenuItem menu, string text, Action handler)
@@ -142,14 +140,7 @@ namespace Mars.inPhoto.Core.UI
 			Worker worker = WorkerFactory();
 			Observable.Start(() => worker.Capture(destination))
 				.ObserveOn(UIScheduler)
-				.Subscribe(result =>
-				{
-					if (result == CaptureResult.Failed)
-					{
-						MessagingService.Error(Resources.Main_CaptureFailed);
-					}
-					OnCaptureCompleted(result);
-				});
+				.Subscribe(OnCaptureCompleted);
 		}
 
 		protected override void OnCaptureBefore()

@@ -1,7 +1,0 @@
-namespace Mars.Common
-{
-	public interface IOptionsPage
-	{
-		void Save();
-	}
-}
