@@ -168,6 +168,11 @@ public class MainWindowTests
 				app.Presenter.CaptureToApp();
 				Assert.True(App.WaitFor(() => transfer.WaitOne(0)));
 				Assert.True(File.Exists(SlaveCaptureDestination.PicturePath(twain)));
+				app.Form.Hide();
+				using (var close = new Semaphore(0, 1, "inPhoto4TwainClose"))
+				{
+					Assert.True(close.WaitOne(0));
+				}
 				twain.SendSignal("inPhoto4TwainEnd");
 				Assert.True(App.WaitFor(() => !app.Presenter.IsCaptureToAppEnabled));
 			}

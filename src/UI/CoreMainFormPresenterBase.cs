@@ -84,11 +84,14 @@ namespace Mars.inPhoto.Core.UI
 
 		private void EnterSlaveMode(ISlaveAdapter adapter)
 		{
-			slaveAdapter = adapter;
-			// The messenger events may arrive off the UI thread, so menu and button state changes
-			// go through UIScheduler. The adapter is set first, so CaptureToAppCaption can read it
-			// once the scheduled change runs.
-			UIScheduler.Schedule(() => ChangeAppMode(ApplicationMode.Slave));
+			// The messenger events may arrive off the UI thread, so the adapter and mode change
+			// together through UIScheduler. The adapter is set first, so CaptureToAppCaption can
+			// read it.
+			UIScheduler.Schedule(() =>
+			{
+				slaveAdapter = adapter;
+				ChangeAppMode(ApplicationMode.Slave);
+			});
 		}
 
 		private void ExitSlaveMode()
@@ -98,8 +101,11 @@ namespace Mars.inPhoto.Core.UI
 			// going away.
 			if (appMode == ApplicationMode.Terminating) return;
 
-			slaveAdapter = null;
-			UIScheduler.Schedule(() => ChangeAppMode(ApplicationMode.Standalone));
+			UIScheduler.Schedule(() =>
+			{
+				slaveAdapter = null;
+				ChangeAppMode(ApplicationMode.Standalone);
+			});
 		}
 
 		private void ChangeAppMode(ApplicationMode mode)

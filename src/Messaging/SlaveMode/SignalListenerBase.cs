@@ -38,9 +38,10 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
         {
             try
             {
-                Semaphore semaphore = Semaphore.OpenExisting(semaphoreName);
-                semaphore.Release();
-                semaphore.Close();
+                using (Semaphore semaphore = Semaphore.OpenExisting(semaphoreName))
+                {
+                    semaphore.Release();
+                }
                 Log.DebugFormat("'{0}' signal have been sent", semaphoreName);
                 return true;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using Mars.Common.Logging;
 using Mars.inPhoto.Core.CaptureDestinations;
@@ -22,6 +23,7 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
         private readonly string slaveEnd;
         private readonly string slaveTransfer;
         private readonly string slaveClose;
+        private static readonly Dictionary<string, Semaphore> createdSemaphores = new Dictionary<string, Semaphore>();
         
         protected SlaveAdapter(string name, string slaveStart, string slaveEnd, string slaveTransfer, string slaveClose)
 			:base(String.Format("inPhoto {0} Signals Listener", name))
@@ -44,8 +46,8 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
 		}
 
 		/// <summary>
-		/// Opens the semaphore or creates it, then releases it; if it was created here the release
-		/// stays pending until the driver waits on it.
+		/// Opens the semaphore or creates it, then releases it; if it was created here it is kept
+		/// open, so the release stays pending until the driver waits on it.
 		/// </summary>
 		static void ReleaseExistingSemaphore(string name)
         {
@@ -53,8 +55,21 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
             {
                 bool created;
                 var semaphore = new Semaphore(0, 1, name, out created);
-                semaphore.Release();
-                semaphore.Close();
+                try
+                {
+                    semaphore.Release();
+                }
+                finally
+                {
+                    if (created)
+                    {
+                        createdSemaphores[name] = semaphore;
+                    }
+                    else
+                    {
+                        semaphore.Close();
+                    }
+                }
                 // Only logged when the driver side already held the semaphore.
                 if (!created)
                 {
