@@ -44,6 +44,9 @@ class App
 
 	private static Control StartUiThread()
 	{
+		// Mono's Reset clears only the values already read from the last run's user settings.
+		Settings.Default.CloseOnCapture.ToString();
+		VoiceSettings.Default.VoiceCommands.ToString();
 		Settings.Default.Reset();
 		VoiceSettings.Default.Reset();
 		var control = new Control();

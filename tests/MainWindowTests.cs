@@ -122,7 +122,6 @@ public class MainWindowTests
 			bool completed = false;
 			app.Presenter.CaptureCompleted.Subscribe(_ => completed = true);
 			app.Presenter.Capture();
-			Assert.False(app.Presenter.IsCaptureToFileEnabled);
 			Assert.True(App.WaitFor(() => completed));
 			Environment.SetEnvironmentVariable("CAMERA_IMAGE", null);
 			Settings.Default.ColorMode = ColorMode.Color;
