@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Threading;
 using Mars.Common.Logging;
 using Mars.inPhoto.Core.CaptureDestinations;
@@ -23,7 +23,7 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
         private readonly string slaveEnd;
         private readonly string slaveTransfer;
         private readonly string slaveClose;
-        private static readonly Dictionary<string, Semaphore> createdSemaphores = new Dictionary<string, Semaphore>();
+        private static readonly ConcurrentDictionary<string, Semaphore> createdSemaphores = new ConcurrentDictionary<string, Semaphore>();
         
         protected SlaveAdapter(string name, string slaveStart, string slaveEnd, string slaveTransfer, string slaveClose)
 			:base(String.Format("inPhoto {0} Signals Listener", name))
