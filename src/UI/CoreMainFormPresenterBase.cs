@@ -743,7 +743,7 @@ namespace Mars.inPhoto.Core.UI
 			ImageProcessor.LockedMode = value;
 		}
 
-		protected void ToggleBlockOnExit()
+		protected void ToggleLockOnExit()
 		{
 			AuthService.ToggleLockOnExit();
 		}

@@ -48,7 +48,7 @@ namespace Mars.inPhoto.Core.UI
 			miProcessingSettings = AddItem(menu, Resources.Main_ProcessingSettings, ShowProcessingSettings);
 			miAdminLockSettings = AddItem(menu, Resources.Main_BlockParameters, ToggleLockedMode);
 			miAdminPassword = AddItem(menu, Resources.Main_AdminPassword, ChangePassword);
-			miLockOnExit = AddItem(menu, Resources.Main_LockOnExit, ToggleBlockOnExit);
+			miLockOnExit = AddItem(menu, Resources.Main_LockOnExit, ToggleLockOnExit);
 		}
 
 		private ToolStripMenuItem AddMenu(string text)
