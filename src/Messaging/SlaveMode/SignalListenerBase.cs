@@ -12,7 +12,7 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
     /// </summary>
     public abstract class SignalListenerBase
     {
-        private volatile bool appIsRunning;
+        private volatile bool isRunning;
 
         [System.Diagnostics.DebuggerDisplay("Signal: {Name}")]
         private class SignalInfo
@@ -102,7 +102,7 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
             }
             Log.InfoFormat("Signals listener '{0}' started", threadName);
 
-            while (appIsRunning)
+            while (isRunning)
             {
                 // ToArray finishes every wait before any handler is invoked.
                 var sig = signals.Where(x => x.Semaphore.WaitOne(100, false)).ToArray();
@@ -129,7 +129,7 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
             {
                 return;
             }
-            appIsRunning = true;
+            isRunning = true;
             var thread = new Thread(SignalListenerProcess)
             {
                 Name = threadName,
@@ -140,7 +140,7 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
 
         public void Stop()
         {
-            appIsRunning = false;
+            isRunning = false;
         }
     }
 }

@@ -37,19 +37,19 @@ namespace Mars.inPhoto.Core.Messaging.SlaveMode
 
         public void NotifyTransfer()
         {
-            ReleaseExistingSemaphore(this.slaveTransfer);
+            ReleaseSemaphore(this.slaveTransfer);
         }
 
 		public void NotifyClose()
 		{
-			ReleaseExistingSemaphore(this.slaveClose);
+			ReleaseSemaphore(this.slaveClose);
 		}
 
 		/// <summary>
 		/// Opens the semaphore or creates it, then releases it; if it was created here it is kept
 		/// open, so the release stays pending until the driver waits on it.
 		/// </summary>
-		static void ReleaseExistingSemaphore(string name)
+		static void ReleaseSemaphore(string name)
         {
             try
             {
